@@ -1,0 +1,5 @@
+namespace Galvovo.SerialPort
+{
+    public delegate void DeleAddInfoToText(string info);
+    public delegate void DelePortStatusChanged(bool portstatus);
+}
