@@ -5,12 +5,6 @@ using GPSLog.SerialPort;
 
 namespace GPSLog
 {
-    /// <summary>
-    /// Signature of MVT600IniCOMAndSendCommand, so that it can be run asynchronously through
-    /// BeginInvoke.
-    /// </summary>
-    public delegate bool AsyncEventMVT600ReopenPort(int baudrate, EnumReadLogCommand cmd);
-
     public partial class FrmMain : Form
     {
         /// <summary>

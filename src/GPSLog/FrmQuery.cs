@@ -7,7 +7,7 @@ using System.IO;
 using System.Xml;
 using DataStructure;
 using GPSLog.Resources;
-using WinClass;
+using GPSLog.WinClass;
 
 namespace GPSLog
 {

@@ -39,7 +39,7 @@ namespace GPSLog
         public static ClsDB g_DataBase;
 
 
-		public static EnumDeviceType g_DeviceType = EnumDeviceType.GTVT;
+		public static GPSLog.SerialPort.EnumDeviceType g_DeviceType = GPSLog.SerialPort.EnumDeviceType.GTVT;
 
 		public static FrmMain g_frmMain;
 		
@@ -117,7 +117,7 @@ namespace GPSLog
 				g_bolCOMOpen = Convert.ToBoolean(g_Config.Read("COMOpen", "False"));
 				g_strLanguage = g_Config.Read("Language", "");
 				// DeviceType is stored as its integer enum value; see SaveModuleValueToXML.
-				g_DeviceType = (EnumDeviceType)Convert.ToInt32(g_Config.Read("DeviceType", "0"));
+				g_DeviceType = (GPSLog.SerialPort.EnumDeviceType)Convert.ToInt32(g_Config.Read("DeviceType", "0"));
                 g_intMVT600DefaultBaudRate = Convert.ToInt32(g_Config.Read("MVT600BaudRate", "38400"));
                 g_intMVT100DefaultBaudRate = Convert.ToInt32(g_Config.Read("MVT100BaudRate", "38400"));
 			}

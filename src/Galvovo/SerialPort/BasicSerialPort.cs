@@ -66,7 +66,7 @@ namespace Galvovo.SerialPort
 			m_MSComm.Parity = Parity.None;
 			m_MSComm.RtsEnable = false;
 			m_MSComm.DtrEnable = false;
-
+			m_MSComm.DataReceived += new SerialDataReceivedEventHandler(Receive);
 		}
 		
 		/// <summary>
@@ -90,7 +90,7 @@ namespace Galvovo.SerialPort
 			m_MSComm.Parity = Parity.None;
 			m_MSComm.RtsEnable = false;
 			m_MSComm.DtrEnable = false;
-
+			m_MSComm.DataReceived += new SerialDataReceivedEventHandler(Receive);
 		}
 
 		~BasicSerialPort()
