@@ -45,26 +45,46 @@ namespace GPSLog.Tests
             Assert.True(ready.WaitOne(60000));
         }
 
+        /// <summary>
+        /// The file name that the next save dialog is answered with.
+        /// </summary>
+        public string SaveAs;
+
         private void answerMessageBoxes()
         {
             foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
             {
-                if (form.GetType().Name != "MessageBoxForm")
-                    continue;
-                lock (m_messages)
-                    m_messages.Add((string)field(form, "msgbox_text"));
-                ((Button[])field(form, "buttons"))[0].PerformClick();
+                if (form.GetType().Name == "MessageBoxForm")
+                {
+                    lock (m_messages)
+                        m_messages.Add(Field<string>(form, "msgbox_text"));
+                    Field<Button[]>(form, "buttons")[0].PerformClick();
+                }
+                else if (form.GetType().Name == "DialogForm")
+                {
+                    object dialog = Field<object>(form, "owner");
+                    Field<ComboBox>(dialog, "fileNameComboBox").Text = SaveAs;
+                    Field<Button>(dialog, "openSaveButton").PerformClick();
+                }
             }
         }
 
-        private static object field(object target, string name)
+        /// <summary>
+        /// A private field of the object, declared by its class or a base class.
+        /// </summary>
+        public static T Field<T>(object target, string name)
         {
-            return target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
+            for (Type type = target.GetType(); ; type = type.BaseType)
+            {
+                FieldInfo info = type.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic);
+                if (info != null)
+                    return (T)info.GetValue(target);
+            }
         }
 
         public T Control<T>(string name)
         {
-            return (T)field(Form, name);
+            return Field<T>(Form, name);
         }
 
         /// <summary>
