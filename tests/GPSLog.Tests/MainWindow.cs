@@ -125,7 +125,7 @@ namespace GPSLog.Tests
                 Thread.Sleep(100);
             }
             lock (m_messages)
-                Assert.True(false, "No message \"" + text + "\"; seen: " + string.Join(" / ", m_messages));
+                Assert.Fail("No message \"" + text + "\"; seen: " + string.Join(" / ", m_messages));
         }
     }
 }
