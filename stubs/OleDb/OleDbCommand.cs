@@ -14,12 +14,13 @@ namespace System.Data.OleDb
 
     public class OleDbParameter
     {
-        private string m_strName;
         private object m_value;
 
+        /// <summary>
+        /// Parameters bind by position, so the name and the type are not kept.
+        /// </summary>
         public OleDbParameter(string name, OleDbType dataType)
         {
-            m_strName = name;
         }
 
         public object Value
