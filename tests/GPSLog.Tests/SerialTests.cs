@@ -100,7 +100,7 @@ namespace GPSLog.Tests
         [Fact]
         public void Mvt600SearchesTheRateThatAnswersThenReopensAt115200()
         {
-            using (new TrackerStandIn("COM24", TrackerStandIn.Log(7), "-r 57600"))
+            using (new TrackerStandIn("COM24", TrackerStandIn.Log(7), "-r 57600 -i 351111111111111"))
             {
                 Program.g_intMVT600DefaultBaudRate = 38400;
                 open("COM24", 1);
@@ -108,7 +108,15 @@ namespace GPSLog.Tests
                 m_window.WaitForMessage("Record count: 7", 60);
                 Assert.Equal(57600, Program.g_intMVT600DefaultBaudRate);
                 Assert.Equal(115200, Program.g_ClsGPSLogCOM.COMClass.BaudRate);
+
+                // The read searches the rate again and reopens the port: the identity is read once,
+                // by the reopened port, and every record saved.
+                m_window.Click("butReadData");
+                m_window.WaitForMessage("Reading data complete", 120);
             }
+            Assert.Equal(7, saved().Count);
+            string info = m_window.Read(() => m_window.Control<TextBox>("txtInfo").Text);
+            Assert.Single(info.Split('\n').Where(line => line.Contains("IMEI:351111111111111")));
         }
 
         [Fact]
