@@ -44,8 +44,6 @@ namespace System.Data.OleDb
             else if (insert.Success)
             {
                 ISheet sheet = m_book.GetSheet(insert.Groups[1].Value);
-                if (sheet == null)
-                    throw new InvalidOperationException("No table " + insert.Groups[1].Value);
                 IRow row = sheet.CreateRow(sheet.LastRowNum + 1);
                 for (int i = 0; i < parameters.Count; i++)
                     row.CreateCell(i).SetCellValue(Convert.ToString(parameters[i].Value));

@@ -63,7 +63,7 @@ namespace System.Data.OleDb
         }
     }
 
-    public class OleDbCommand : IDisposable
+    public class OleDbCommand
     {
         private OleDbConnection m_connection;
         private OleDbTransaction m_transaction;
@@ -116,10 +116,6 @@ namespace System.Data.OleDb
         public OleDbDataReader ExecuteReader()
         {
             return new OleDbDataReader(getSqliteCommand().ExecuteReader());
-        }
-
-        public void Dispose()
-        {
         }
 
         private SqliteCommand getSqliteCommand()

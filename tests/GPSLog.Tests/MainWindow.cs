@@ -88,16 +88,11 @@ namespace GPSLog.Tests
         }
 
         /// <summary>
-        /// Runs the action on the UI thread without waiting for it, as a click does.
+        /// Clicks the button on the UI thread without waiting for what the click does.
         /// </summary>
-        public void Post(Action action)
-        {
-            Form.BeginInvoke(action);
-        }
-
         public void Click(string button)
         {
-            Post(() => Control<ToolStripItem>(button).PerformClick());
+            Form.BeginInvoke((Action)(() => Control<ToolStripItem>(button).PerformClick()));
         }
 
         public T Read<T>(Func<T> read)
