@@ -55,9 +55,9 @@ namespace GPSLog
 
         private void butSearch_Click(object sender, EventArgs e)
         {
-            // The grid search passes the picker values as local time, while the three exports
-            // convert them to UTC first. The two can match different records for the same range.
-            List<ClsLocationInfo> list = Program.g_DataBase.getLocationInfoRecord(dtpAfter.Value , dtpBefore.Value, cmbSearchType.SelectedIndex,txtKey.Text);
+            // The picker values are converted to UTC, the time base of the stored GPS times, as
+            // the three exports do.
+            List<ClsLocationInfo> list = Program.g_DataBase.getLocationInfoRecord(dtpAfter.Value.ToUniversalTime(), dtpBefore.Value.ToUniversalTime(), cmbSearchType.SelectedIndex,txtKey.Text);
             // The grid is cleared before filling, so each search replaces the previous results
             // instead of appending.
             grvSNInfo.Rows.Clear();
@@ -131,9 +131,8 @@ namespace GPSLog
                 {
                     info = new ClsLocationInfo();
                     info.GpsInfo = new ClsGPSInfo();
-                    // The grid shows the time as stored. It is read back as local time and
-                    // converted to UTC here.
-                    info.GpsInfo.GPSTime =Convert.ToDateTime(dr.Cells["colGPSTime"].Value).ToUniversalTime();
+                    // The grid shows the GPS time as stored, in UTC, so it is taken as it is.
+                    info.GpsInfo.GPSTime =Convert.ToDateTime(dr.Cells["colGPSTime"].Value);
                     // Every rebuilt point is marked valid, because the grid holds no validity
                     // column.
                     info.GpsInfo.GPSValid = true;
