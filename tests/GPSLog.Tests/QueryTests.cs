@@ -55,12 +55,14 @@ namespace GPSLog.Tests
             return MainWindow.Field<T>(m_query, name);
         }
 
+        // The bounds are given in UTC, the time base of the stored GPS times, and the pickers
+        // get them in local time, as a user would set them.
         private void select(string after, string before, int searchType, string key)
         {
             m_window.Read(() =>
             {
-                control<DateTimePicker>("dtpAfter").Value = DateTime.Parse(after);
-                control<DateTimePicker>("dtpBefore").Value = DateTime.Parse(before);
+                control<DateTimePicker>("dtpAfter").Value = DateTime.Parse(after + "Z");
+                control<DateTimePicker>("dtpBefore").Value = DateTime.Parse(before + "Z");
                 control<ToolStripComboBox>("cmbSearchType").SelectedIndex = searchType;
                 control<ToolStripTextBox>("txtKey").Text = key;
                 return 0;
