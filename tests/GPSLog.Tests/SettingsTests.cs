@@ -31,5 +31,14 @@ namespace GPSLog.Tests
             Assert.Equal(57600, Program.g_intMVT600DefaultBaudRate);
             File.Delete(path);
         }
+
+        [Fact]
+        public void ChildWriteAddsAMissingParent()
+        {
+            ClsConfig config = new ClsConfig(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".xml"));
+            config.ChildWrite("Ports", "Last", "COM3");
+
+            Assert.Equal("COM3", config.Read("Ports", "Last", ""));
+        }
     }
 }

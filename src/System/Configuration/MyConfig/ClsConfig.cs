@@ -94,8 +94,7 @@ namespace System.Configuration.MyConfig
         #region 写入子节点和值
 
         /// <summary>
-        /// Creates key as a single element when absent, so a key containing '/' becomes one invalid
-        /// name here, unlike the two-argument Write which splits it.
+        /// Creates the key path when absent, splitting it at '/' as the two-argument Write does.
         /// </summary>
         public void Write(string key, string childkey, string defaultvalue)
         {
@@ -119,8 +118,8 @@ namespace System.Configuration.MyConfig
             }
             else
             {
-                XmlNode node1 = doc.CreateNode(XmlNodeType.Element, key, "");
-                doc.DocumentElement.AppendChild(node1);
+                Write(key);
+                XmlNode node1 = doc.DocumentElement.SelectSingleNode(key);
                 XmlNode node2 = doc.CreateNode(XmlNodeType.Element, childkey, "");
                 node2.InnerText = defaultvalue;
                 node1.AppendChild(node2);
@@ -203,8 +202,12 @@ namespace System.Configuration.MyConfig
         {
             XmlNode node = doc.DocumentElement.SelectSingleNode(key);
 
-            // node is not checked, so a key missing from the document throws
-            // NullReferenceException here.
+            // A key missing from the document is created first, as Write(key) does.
+            if (node == null)
+            {
+                Write(key);
+                node = doc.DocumentElement.SelectSingleNode(key);
+            }
             XmlNode Childnode = node.SelectSingleNode(Childkey);
             if (Childnode != null)//文档中存在子节点
             {
@@ -295,11 +298,10 @@ namespace System.Configuration.MyConfig
 
         #region 读取节点  
 
-        public XmlNodeList NodeRead() //读取文档第二个节点下的全部子节点
+        public XmlNodeList NodeRead() //读取文档根节点下的全部子节点
         {
-            // Index 1 assumes the XML declaration is child 0 and the root element child 1; a file
-            // without a declaration, or with a leading comment, shifts this.
-            XmlNode node = doc.ChildNodes[1];
+            // The root element is taken whatever declaration or comments come before it.
+            XmlNode node = doc.DocumentElement;
 
             XmlNodeList nl = node.ChildNodes;
             return nl;
