@@ -157,13 +157,19 @@ namespace GPSLog
         }
 
         /// <summary>
-        /// Changing the port closes any open port. A reopen is needed to use the new name.
+        /// Changing the port closes any open port, unless a read is running, as with the Close
+        /// button. A reopen is needed to use the new name.
         /// </summary>
         private void cmbCOM_SelectedIndexChanged(object sender, EventArgs e)
         {
             Program.g_strCOMName = cmbCOM.Text;
             if (Program.g_ClsGPSLogCOM != null)
             {
+                if (Program.g_ClsGPSLogCOM.ReadingDataNow)
+                {
+                    Program.MessageBoxShow(Resources.Message.CanNotClose, Resources.Common.ProgramName, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    return;
+                }
                 if (Program.g_ClsGPSLogCOM.IsPortOpen)
                     Program.CloseGPSLogCOM();
             }
@@ -428,13 +434,19 @@ namespace GPSLog
             frmQuery.Show(this);
         }
         /// <summary>
-        /// Changing the device type closes the port, because each type needs its own baud rate.
+        /// Changing the device type closes the port, because each type needs its own baud rate,
+        /// unless a read is running, as with the Close button.
         /// </summary>
         private void cmbDeviceType_SelectedIndexChanged(object sender, EventArgs e)
         {
             Program.g_DeviceType = (EnumDeviceType)cmbDeviceType.SelectedIndex;
             if (Program.g_ClsGPSLogCOM != null)
             {
+                if (Program.g_ClsGPSLogCOM.ReadingDataNow)
+                {
+                    Program.MessageBoxShow(Resources.Message.CanNotClose, Resources.Common.ProgramName, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    return;
+                }
                 if (Program.g_ClsGPSLogCOM.IsPortOpen)
                     Program.CloseGPSLogCOM();
             }

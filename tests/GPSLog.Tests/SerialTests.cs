@@ -47,6 +47,10 @@ namespace GPSLog.Tests
                 open("COM21", 0);
                 m_window.Click("butGetCount");
                 m_window.WaitForMessage("Record count: 12", 30);
+
+                // A count is no read: the port closes.
+                m_window.Read(() => { m_window.Control<ToolStripItem>("butOpenPort").PerformClick(); return 0; });
+                Assert.Equal("Open", m_window.Read(() => m_window.Control<ToolStripItem>("butOpenPort").Text));
             }
         }
 

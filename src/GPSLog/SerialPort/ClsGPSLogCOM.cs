@@ -143,7 +143,7 @@ namespace GPSLog.SerialPort
             // is open, so closing the port ends the loop.
             m_comtimer.Stop();
             Debug.WriteLine(DateTime.Now.ToString()+":Stop COM Timer");
-            getData();
+            lock (m_locationList) getData();
             if (m_MSComm.IsOpen)
             {
                 m_comtimer.Start();
@@ -601,7 +601,8 @@ namespace GPSLog.SerialPort
 										// Remaining record count, big-endian: 00 00 01 F4 is 500.
 										uint leftcount = Convert.ToUInt32(((UInt32)everything[index + 7] << 24) + ((UInt32)everything[index + 8] << 16) + ((UInt32)everything[index + 9] << 8) + everything[index + 10]);
 										m_logleft = leftcount;
-										m_readinglognow = true;
+										// Only a data reply marks a read as running; a count or clear reply does not.
+										m_readinglognow = (operid == 0x00);
 										// Skips 11 header bytes and 4 trailing bytes. A 300-byte
 										// frame gives 285 characters.
 										String recvRMC = System.Text.ASCIIEncoding.ASCII.GetString(everything, index + 11, leftbytescout-15);
@@ -702,7 +703,9 @@ namespace GPSLog.SerialPort
 								m_bufleft = everything;
 						}
 						else
-							m_bufleft = everything;
+							// With neither marker, only the last byte can start one, so only it is
+							// kept.
+							m_bufleft = new byte[] { everything[everything.Length - 1] };
 					}
 					else
 						m_bufleft = everything;
@@ -721,8 +724,9 @@ namespace GPSLog.SerialPort
 
 		public override void Receive(Object sender,System.IO.Ports.SerialDataReceivedEventArgs e)
 		{ 
-			// The port's data event also calls getData, alongside the poll timer.
-			getData();
+			// The port's data event also calls getData, alongside the poll timer; both take the same
+			// lock, so only one of them reads the port and the leftover buffer at a time.
+			lock (m_locationList) getData();
 		}
 
 		void saveDataBatch()

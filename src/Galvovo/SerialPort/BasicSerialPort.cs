@@ -151,9 +151,6 @@ namespace Galvovo.SerialPort
 			{
 				if (m_TextBox.IsHandleCreated)
 				{
-					// Once the text passes 5120 characters the box is wiped, which keeps its size
-					// bounded.
-					if (m_TextBox.Text.Length > 5 * 1024) m_TextBox.Text = "";
 					// Invoke marshals the append to the UI thread, because serial events arrive on
 					// a worker thread.
 					m_TextBox.Invoke(new DeleAddInfoToText(AddText), new object[] { str });
@@ -164,6 +161,8 @@ namespace Galvovo.SerialPort
 
 		void AddText(string str)
 		{
+			// Once the text passes 5120 characters the box is wiped, which keeps its size bounded.
+			if (m_TextBox.Text.Length > 5 * 1024) m_TextBox.Text = "";
 			m_TextBox.AppendText(str);
 		}
 
