@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 using System.Text;
 using System.Windows.Forms;
 using System.IO;
@@ -58,6 +59,11 @@ namespace GPSLog
             // The picker values are converted to UTC, the time base of the stored GPS times, as
             // the three exports do.
             List<ClsLocationInfo> list = Program.g_DataBase.getLocationInfoRecord(dtpAfter.Value.ToUniversalTime(), dtpBefore.Value.ToUniversalTime(), cmbSearchType.SelectedIndex,txtKey.Text);
+            if (list == null)
+            {
+                Program.MessageBoxShow(WinFormResource.ReadingDBError, Common.ProgramName, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                return;
+            }
             // The grid is cleared before filling, so each search replaces the previous results
             // instead of appending.
             grvSNInfo.Rows.Clear();
@@ -296,7 +302,7 @@ namespace GPSLog
                         // Fields are joined with bare commas and not quoted. A value containing a
                         // comma would shift the columns after it.
                         f.WriteLine(info.GpsInfo.GPSTime.ToString("yyyy-MM-dd HH:mm:ss") +"," +info.SNID + "," + info.IMEIID+"," +info.TrackerID+"," +
-                            info.GpsInfo.Latitude.ToString("0.000000")+"," +info.GpsInfo.Longitude.ToString("0.000000")+"," +info.GpsInfo.Speed.ToString("0.00") +","+
+                            info.GpsInfo.Latitude.ToString("0.000000", CultureInfo.InvariantCulture)+"," +info.GpsInfo.Longitude.ToString("0.000000", CultureInfo.InvariantCulture)+"," +info.GpsInfo.Speed.ToString("0.00", CultureInfo.InvariantCulture) +","+
                             info.GpsInfo.Direction.ToString()+"," + getTrueFalseString(info.DeviceState.Input1)+","+getTrueFalseString(info.DeviceState.Input2)+","+getTrueFalseString(info.DeviceState.Input3)+","+getTrueFalseString(info.DeviceState.Input4)+","+getTrueFalseString(info.DeviceState.Input5));
                         // Output is flushed every ten rows, and the closing flush writes the
                         // remainder.
@@ -402,7 +408,7 @@ namespace GPSLog
 
             MyXmlTextWriter.WriteStartElement("Placemark");
 
-            MyXmlTextWriter.WriteStartElement("Name");
+            MyXmlTextWriter.WriteStartElement("name");
             MyXmlTextWriter.WriteString("Line");
             MyXmlTextWriter.WriteEndElement();
 
@@ -426,8 +432,8 @@ namespace GPSLog
             // KML coordinates take longitude first, then latitude, then altitude. Each point gets
             // a fixed altitude of 10, interpreted relative to the ground.
             for (int iCount = 0; iCount < trackinfoal.Count; iCount++)
-                MyXmlTextWriter.WriteString(trackinfoal[iCount].GpsInfo.Longitude.ToString("0.0000000000") + "," +
-                    trackinfoal[iCount].GpsInfo.Latitude.ToString("0.0000000000") + ",10\r\n");
+                MyXmlTextWriter.WriteString(trackinfoal[iCount].GpsInfo.Longitude.ToString("0.0000000000", CultureInfo.InvariantCulture) + "," +
+                    trackinfoal[iCount].GpsInfo.Latitude.ToString("0.0000000000", CultureInfo.InvariantCulture) + ",10\r\n");
 
             MyXmlTextWriter.WriteEndElement();
 

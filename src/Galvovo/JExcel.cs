@@ -39,9 +39,9 @@ namespace Galvovo
 
 						//创建表语法
 						strSql.Append("CREATE TABLE ");
-						// Column names are wrapped in brackets. The table name goes in as it
-						// stands, and every column is created as varchar(255).
-						strSql.Append(dt.TableName + " ( ");
+						// The table and column names are wrapped in brackets, and every column is
+						// created as varchar(255).
+						strSql.Append("[" + dt.TableName + "] ( ");
 
 
 						for (i = 0; i < ColCount; i++)
@@ -73,7 +73,7 @@ namespace Galvovo
 								//拼写动态插入语句
 								//如：INSERT INTO [SHEET1] (
 								strSql.Append("INSERT INTO ");
-								strSql.Append(dt.TableName + " ( ");
+								strSql.Append("[" + dt.TableName + "] ( ");
 
 								//循环获取表的所有列名
 								for (i = 0; i < ColCount; i++)

@@ -1,7 +1,8 @@
 // Stand-in for the Jet OLE DB provider's Excel 8.0 driver (see OleDbConnection.cs), handing on to
-// NPOI's HSSF, which writes .xls workbooks. CREATE TABLE adds a sheet named after the table with its
-// columns as the header row; INSERT INTO adds a row of the parameter values to that sheet. The
-// workbook at the Data Source is opened when the file exists and written on Save.
+// NPOI's HSSF, which writes .xls workbooks. CREATE TABLE adds a sheet named after the table, which
+// may stand in brackets, with its columns as the header row; INSERT INTO adds a row of the parameter
+// values to that sheet. The workbook at the Data Source is opened when the file exists and written
+// on Save.
 using System.IO;
 using System.Text.RegularExpressions;
 using NPOI.HSSF.UserModel;
@@ -31,11 +32,11 @@ namespace System.Data.OleDb
 
         public int Execute(string sql, OleDbParameterCollection parameters)
         {
-            Match create = Regex.Match(sql, @"^\s*CREATE\s+TABLE\s+(\S+)\s*\((.*)\)\s*$", RegexOptions.IgnoreCase | RegexOptions.Singleline);
-            Match insert = Regex.Match(sql, @"^\s*INSERT\s+INTO\s+(\S+)\s*\(", RegexOptions.IgnoreCase);
+            Match create = Regex.Match(sql, @"^\s*CREATE\s+TABLE\s+(\[[^\]]*\]|\S+)\s*\((.*)\)\s*$", RegexOptions.IgnoreCase | RegexOptions.Singleline);
+            Match insert = Regex.Match(sql, @"^\s*INSERT\s+INTO\s+(\[[^\]]*\]|\S+)\s*\(", RegexOptions.IgnoreCase);
             if (create.Success)
             {
-                ISheet sheet = m_book.CreateSheet(create.Groups[1].Value);
+                ISheet sheet = m_book.CreateSheet(create.Groups[1].Value.Trim('[', ']'));
                 IRow header = sheet.CreateRow(0);
                 MatchCollection columns = Regex.Matches(create.Groups[2].Value, @"\[([^\]]*)\]");
                 for (int i = 0; i < columns.Count; i++)
@@ -43,7 +44,7 @@ namespace System.Data.OleDb
             }
             else if (insert.Success)
             {
-                ISheet sheet = m_book.GetSheet(insert.Groups[1].Value);
+                ISheet sheet = m_book.GetSheet(insert.Groups[1].Value.Trim('[', ']'));
                 IRow row = sheet.CreateRow(sheet.LastRowNum + 1);
                 for (int i = 0; i < parameters.Count; i++)
                     row.CreateCell(i).SetCellValue(Convert.ToString(parameters[i].Value));

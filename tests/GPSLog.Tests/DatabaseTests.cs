@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
+using System.Threading;
 using DataStructure;
 using GPSLog.DB;
 using Xunit;
@@ -49,6 +51,26 @@ namespace GPSLog.Tests
             List<ClsLocationInfo> list = filled().getLocationInfoRecord(DateTime.Parse("2024-01-01"), DateTime.Parse("2025-01-01"), searchType, key);
 
             Assert.Equal(new[] { expectedSN }, list.ConvertAll(l => l.SNID).ToArray());
+        }
+
+        [Fact]
+        public void RecordSavedUnderACommaDecimalCultureKeepsItsNumbers()
+        {
+            ClsDB db = TestDatabase.OpenNew();
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                Assert.True(db.saveData(TestDatabase.Record("2024-05-14 08:00:00", "1001", "350001", "A1", "A5")));
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
+
+            ClsLocationInfo saved = db.getLocationInfoRecord(DateTime.Parse("2024-05-14"), DateTime.Parse("2024-05-15"), 3, "")[0];
+            Assert.Equal(22.542797, saved.GpsInfo.Latitude, 6);
+            Assert.Equal(23.1, saved.GpsInfo.Speed, 1);
         }
 
         [Fact]

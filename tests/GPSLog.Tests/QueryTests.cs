@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -74,6 +75,25 @@ namespace GPSLog.Tests
             m_window.Read(() => { control<ToolStripItem>(button).PerformClick(); return 0; });
         }
 
+        // Clicks the button with the window's thread in a culture whose decimal separator is a comma.
+        private void clickUnderCommaCulture(string button)
+        {
+            m_window.Read(() =>
+            {
+                CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+                System.Threading.Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+                try
+                {
+                    control<ToolStripItem>(button).PerformClick();
+                }
+                finally
+                {
+                    System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+                }
+                return 0;
+            });
+        }
+
         private string[] gridColumn(int column)
         {
             return m_window.Read(() => control<DataGridView>("grvSNInfo").Rows.Cast<DataGridViewRow>()
@@ -98,6 +118,17 @@ namespace GPSLog.Tests
         }
 
         [Fact]
+        public void SearchThatCannotReadTheDatabaseSaysSo()
+        {
+            string path = TestDatabase.NewFile();
+            Program.g_DataBase = TestDatabase.Open(path);
+            File.Delete(path);
+            click("butSearch");
+
+            m_window.WaitForMessage("Error reading the database", 30);
+        }
+
+        [Fact]
         public void ExportToExcelWritesTheRecordsUnderTheHeader()
         {
             m_window.SaveAs = Path.Combine(m_strFolder, "history.xls");
@@ -119,7 +150,7 @@ namespace GPSLog.Tests
         public void ExcelTableWrittenToAnExistingFileAddsASheet()
         {
             string path = Path.Combine(m_strFolder, "two.xls");
-            foreach (string name in new[] { "history0", "history1" })
+            foreach (string name in new[] { "history0", "history 1" })
             {
                 DataTable table = new DataTable(name);
                 table.Columns.Add("SN");
@@ -132,14 +163,14 @@ namespace GPSLog.Tests
                 book = new HSSFWorkbook(stream);
             Assert.Equal(2, book.NumberOfSheets);
             Assert.Equal("history0-row", book.GetSheet("history0").GetRow(1).GetCell(0).StringCellValue);
-            Assert.Equal("history1-row", book.GetSheet("history1").GetRow(1).GetCell(0).StringCellValue);
+            Assert.Equal("history 1-row", book.GetSheet("history 1").GetRow(1).GetCell(0).StringCellValue);
         }
 
         [Fact]
         public void ExportToCsvWritesTheHeaderAndARecordALine()
         {
             m_window.SaveAs = Path.Combine(m_strFolder, "history.csv");
-            click("butExportToCSV");
+            clickUnderCommaCulture("butExportToCSV");
 
             string[] lines = File.ReadAllLines(m_window.SaveAs);
             Assert.Equal("GPS time,SN,IMEI,GPRSID,Latitude,Longitude,Speed,Direction,Input1,Input2,Input3,Input4,Input5", lines[0].TrimStart('\uFEFF'));
@@ -151,7 +182,7 @@ namespace GPSLog.Tests
         public void ExportToKmlWritesALineThroughThePoints()
         {
             m_window.SaveAs = Path.Combine(m_strFolder, "history.kml");
-            click("butExportToKML");
+            clickUnderCommaCulture("butExportToKML");
 
             System.Xml.XmlDocument kml = new System.Xml.XmlDocument();
             kml.Load(m_window.SaveAs);

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data.OleDb;
 using System.Data;
 using System.Diagnostics;
+using System.Globalization;
 using DataStructure;
 
 #region GPSLog.DB namespace
@@ -72,16 +73,16 @@ namespace GPSLog.DB
             // the time carried in the record as given.
             strInsert += ",'" + DateTime.Now.ToUniversalTime().ToString("yyyy-MM-dd HH:mm:ss") + "'";
             strInsert += ",'" + trackerinfo.GpsInfo.GPSTime.ToString("yyyy-MM-dd HH:mm:ss") + "'";
-            // Numbers are formatted with the current culture, so a culture using a comma as
-            // decimal separator would produce text such as 12,345678 inside the VALUES list.
-            strInsert += "," + trackerinfo.GpsInfo.Longitude.ToString("0.000000");
-            strInsert += "," + trackerinfo.GpsInfo.Latitude.ToString("0.000000");
-            strInsert += "," + trackerinfo.GpsInfo.Speed.ToString("0.0");
+            // Numbers are formatted with the invariant culture, so a culture using a comma as
+            // decimal separator does not put text such as 12,345678 inside the VALUES list.
+            strInsert += "," + trackerinfo.GpsInfo.Longitude.ToString("0.000000", CultureInfo.InvariantCulture);
+            strInsert += "," + trackerinfo.GpsInfo.Latitude.ToString("0.000000", CultureInfo.InvariantCulture);
+            strInsert += "," + trackerinfo.GpsInfo.Speed.ToString("0.0", CultureInfo.InvariantCulture);
             // Altitude and direction are whole numbers, and GPSValid is written as the text of a
             // bool.
             strInsert += "," + trackerinfo.GpsInfo.Alititude.ToString();
             strInsert += "," + trackerinfo.GpsInfo.Direction.ToString();
-            strInsert += "," + trackerinfo.GpsInfo.HDOP.ToString("0.0");
+            strInsert += "," + trackerinfo.GpsInfo.HDOP.ToString("0.0", CultureInfo.InvariantCulture);
             strInsert += "," + trackerinfo.GpsInfo.GPSValid.ToString();
             strInsert += ",?";
             strInsert += ",?";
@@ -322,13 +323,11 @@ namespace GPSLog.DB
                             loc.SNID = GetMayNullDBValue(reader["sn"], DbType.String).ToString();
                             loc.IMEIID = GetMayNullDBValue(reader["imei"], DbType.String).ToString();
                             // These numeric columns go through Convert directly, so a DBNull in
-                            // any of them throws and the whole read returns an empty list.
+                            // any of them throws and the whole read returns null.
                             loc.GpsInfo.Alititude = Convert.ToInt32(reader["altitude"]);
                             loc.GpsInfo.Direction = Convert.ToInt16(reader["azimuth"]);
                             loc.GpsInfo.GPSTime = Convert.ToDateTime(reader["l_datetime"]);
-                            // GPSValid is always set true on read, whatever was stored in
-                            // gps_valid.
-                            loc.GpsInfo.GPSValid = true;
+                            loc.GpsInfo.GPSValid = Convert.ToBoolean(GetMayNullDBValue(reader["gps_valid"], DbType.Boolean));
                             loc.GpsInfo.HDOP = Convert.ToDouble(reader["HDOP"]);
                             loc.GpsInfo.Latitude = Convert.ToDouble(reader["Latitude"]);
                             loc.GpsInfo.Longitude = Convert.ToDouble(reader["Longitude"]);
@@ -345,9 +344,9 @@ namespace GPSLog.DB
                     catch (Exception e)
                     {
                         Debug.WriteLine(e.Message);
-                        // A failure while reading rows returns an empty list, but a failure before
-                        // the reader opens returns null, so callers must handle both.
-                        return new List<ClsLocationInfo>();
+                        // A failure while reading rows returns null, as a failure before the
+                        // reader opens does, so callers report it instead of showing no match.
+                        return null;
                     }
                     finally
                     {

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Diagnostics;
+using System.Globalization;
 using System.Runtime.CompilerServices;
 using DataStructure;
 
@@ -88,12 +89,13 @@ namespace GPSLog.Map
 
         private void m_webBrowser_DocumentCompleted(object obj, WebBrowserDocumentCompletedEventArgs e)
         {
-            // This runs again after every reload, including the one refreshMap causes.
+            // This runs again after every reload, including the one refreshMap causes; the polling
+            // timer is made once and keeps running across reloads.
             if (this.m_documentLoaded != null)
             {
                 this.m_documentLoaded();
             }
-            if (_showLatLng)
+            if (_showLatLng && m_TimerShowXY == null)
             {
                 // The polling timer starts only once the page exists, because each tick reads page
                 // elements. It polls once a second.
@@ -296,13 +298,13 @@ namespace GPSLog.Map
                     {
                         TrackerId = TrackerId ?? "";
                         DeviceName = DeviceName ?? "";
-                        Latitude += trackinfoal[i].GpsInfo.Latitude.ToString("0.000000");
-                        Longitude += trackinfoal[i].GpsInfo.Longitude.ToString("0.000000");
+                        Latitude += trackinfoal[i].GpsInfo.Latitude.ToString("0.000000", CultureInfo.InvariantCulture);
+                        Longitude += trackinfoal[i].GpsInfo.Longitude.ToString("0.000000", CultureInfo.InvariantCulture);
                         GPSValid += trackinfoal[i].GpsInfo.GPSValid.ToString();
                         GPSTime += trackinfoal[i].GpsInfo.GPSTime.ToString("yyyy-MM-dd HH:mm:ss");
                         AlarmInfo = AlarmInfo ?? "";
                         Direction += trackinfoal[i].GpsInfo.Direction.ToString();
-                        Speed += trackinfoal[i].GpsInfo.Speed.ToString("0.00");
+                        Speed += trackinfoal[i].GpsInfo.Speed.ToString("0.00", CultureInfo.InvariantCulture);
                     }
                     else
                     {
@@ -310,13 +312,13 @@ namespace GPSLog.Map
                         // "||", matching the three fields of Latitude.
                         TrackerId += "|";
                         DeviceName += "|";
-                        Latitude = Latitude + "|" + trackinfoal[i].GpsInfo.Latitude.ToString("0.000000");
-                        Longitude = Longitude + "|" + trackinfoal[i].GpsInfo.Longitude.ToString("0.000000");
+                        Latitude = Latitude + "|" + trackinfoal[i].GpsInfo.Latitude.ToString("0.000000", CultureInfo.InvariantCulture);
+                        Longitude = Longitude + "|" + trackinfoal[i].GpsInfo.Longitude.ToString("0.000000", CultureInfo.InvariantCulture);
                         GPSValid = GPSValid + "|" + trackinfoal[i].GpsInfo.GPSValid.ToString();
                         GPSTime = GPSTime + "|" + trackinfoal[i].GpsInfo.GPSTime.ToString("yyyy-MM-dd HH:mm:ss");
                         AlarmInfo += "|";
                         Direction = Direction + "|" + trackinfoal[i].GpsInfo.Direction.ToString();
-                        Speed = Speed + "|" + trackinfoal[i].GpsInfo.Speed.ToString("0.00");
+                        Speed = Speed + "|" + trackinfoal[i].GpsInfo.Speed.ToString("0.00", CultureInfo.InvariantCulture);
                     }
                 }
 
