@@ -74,7 +74,8 @@ namespace GPSLog
         private void documentCompleted(object sender, WebBrowserDocumentCompletedEventArgs e)
         {
             // This handler is attached after the map's own, so it runs second. Points are drawn 2
-            // s after the page loads.
+            // s after the page loads; a timer from an earlier load is stopped first.
+            if (_timer != null) _timer.Stop();
             _timer = new Timer();
             _timer.Interval = 2000;
             _timer.Tick += this.timer_tick;

@@ -70,8 +70,10 @@ namespace GPSLog
 			{
                 g_Config = new ClsConfig(strXMLPath);
 				GetModuleValueFromXML();
-				// An empty Language entry means the installed Windows UI language is used.
+				// An empty Language entry means the installed Windows UI language is used; any
+				// other entry becomes the UI culture.
 				if (g_strLanguage.Length == 0) getSuitableLanguage();
+				else Thread.CurrentThread.CurrentUICulture = new CultureInfo(g_strLanguage);
 			}
 			else
 			{

@@ -81,6 +81,9 @@ namespace ResourceClass
 
                 m_ResWriter.Close();
 
+                // The writer has written the image on Close, so the file can be let go.
+                img.Dispose();
+
                 return true;
             }
             catch (Exception ex)
