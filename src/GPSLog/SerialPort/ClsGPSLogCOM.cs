@@ -186,7 +186,7 @@ namespace GPSLog.SerialPort
 				m_timeoutTimes=0;
                 m_timer.Stop();
                 //如果是重试MVT600
-                if(bytesIndexOf(m_PreviousCmd, 171,171)==0)
+                if(bytesIndexOf(m_PreviousCmd, 0xAB, 0xAB)==0)
                 {
                     if(EvnMVT600Connect!=null)
                         EvnMVT600Connect(false,m_MSComm.BaudRate,m_logcmd);
@@ -220,10 +220,10 @@ namespace GPSLog.SerialPort
             // Frame: AB AB, length 00 03, 94, 00 00, then the 2-byte CRC of those 7 bytes. That is
             // 9 bytes with no 0D 0A trailer.
             byte[] header = new byte[] { 0xAB, 0xAB };						//包头
-            byte[] l = new byte[] { 0x00, 0x03 };							//包长
+            byte[] length = new byte[] { 0x00, 0x03 };							//包长
             byte[] content = new byte[] { 0x94 };							//包
             byte[] requestmessageID = new byte[] { 0x00, 0x00 };			//消息服务索引
-            byte[] bytes1 = bytesAdd(bytesAdd(bytesAdd(header, l), content), requestmessageID);//填充
+            byte[] bytes1 = bytesAdd(bytesAdd(bytesAdd(header, length), content), requestmessageID);//填充
             Security.Crc16Ccitt crc = new Security.Crc16Ccitt();
             byte[] checksum = crc.ComputeChecksumBytes(bytes1);
             byte[] cmdbytes = bytesAdd(bytes1, checksum);
@@ -285,7 +285,7 @@ namespace GPSLog.SerialPort
 
                     m_bolReadIMEICommand = false;
                     byte[] header = new byte[] { 0x40, 0x40 };					//包头
-                    byte[] tail = new byte[] { 0x00, 0x0D };					//包长
+                    byte[] length = new byte[] { 0x00, 0x0D };					//包长
                     byte[] content = new byte[] { 0x90 };						//消息ID
                     byte[] revicer_head = new byte[] { m_devicernd };			//终端回复计数器
                     // getData reads this same position in the reply: 0x08 there means a
@@ -294,12 +294,12 @@ namespace GPSLog.SerialPort
                     byte[] builtin = new byte[] { 0x00, 0x00 };					//填充
                     // The CRC covers 9 bytes. Adding 2 CRC bytes and 0D 0A gives 13, which matches
                     // the length field 00 0D.
-                    byte[] checksumpackage = bytesAdd(bytesAdd(bytesAdd(bytesAdd(bytesAdd(header, tail), content), revicer_head), sender_head), builtin);
+                    byte[] checksumpackage = bytesAdd(bytesAdd(bytesAdd(bytesAdd(bytesAdd(header, length), content), revicer_head), sender_head), builtin);
                     Security.Crc16Ccitt crc = new Security.Crc16Ccitt();
                     byte[] checksum = crc.ComputeChecksumBytes(checksumpackage);
 
-                    byte[] configheader = new byte[] { 0x0D, 0x0A };
-                    byte[] allpackage0 = bytesAdd(bytesAdd(checksumpackage, checksum), configheader);
+                    byte[] trailer = new byte[] { 0x0D, 0x0A };
+                    byte[] allpackage0 = bytesAdd(bytesAdd(checksumpackage, checksum), trailer);
                     m_PreviousCmd = allpackage0;
                     m_timer.Start();
                     COMPortOutput(allpackage0);
@@ -308,17 +308,17 @@ namespace GPSLog.SerialPort
                 {
                     m_bolReadIMEICommand = false;
                     byte[] header = new byte[] { 0x40, 0x40 };					//包头
-                    byte[] tail = new byte[] { 0x00, 0x0D };					//包长
+                    byte[] length = new byte[] { 0x00, 0x0D };					//包长
                     byte[] content = new byte[] { 0x90 };						//消息ID
                     byte[] revicer_head = new byte[] { m_devicernd };			//终端回复计数器
                     byte[] sender_head = new byte[] { 0x08 };					//平台发送消息计数器
                     byte[] builtin = new byte[] { 0x00, 0x00 };					//填充
-                    byte[] checksumpackage = bytesAdd(bytesAdd(bytesAdd(bytesAdd(bytesAdd(header, tail), content), revicer_head), sender_head), builtin);
+                    byte[] checksumpackage = bytesAdd(bytesAdd(bytesAdd(bytesAdd(bytesAdd(header, length), content), revicer_head), sender_head), builtin);
                     Security.Crc16Ccitt crc = new Security.Crc16Ccitt();
                     byte[] checksum = crc.ComputeChecksumBytes(checksumpackage);
 
-                    byte[] configheader = new byte[] { 0x0D, 0x0A };
-                    byte[] allpackage0 = bytesAdd(bytesAdd(checksumpackage, checksum), configheader);
+                    byte[] trailer = new byte[] { 0x0D, 0x0A };
+                    byte[] allpackage0 = bytesAdd(bytesAdd(checksumpackage, checksum), trailer);
                     m_PreviousCmd = allpackage0;
                     m_timer.Start();
                     COMPortOutput(allpackage0);
@@ -376,18 +376,18 @@ namespace GPSLog.SerialPort
             {
                 m_bolReadIMEICommand = false;
                 byte[] header = new byte[] { 0x40, 0x40 };						//包头
-                byte[] tail = new byte[] { 0x00, 0x0D };						//包长
+                byte[] length = new byte[] { 0x00, 0x0D };						//包长
                 byte[] content = new byte[] { 0x90 };							//消息ID
                 byte[] revicer_head = new byte[] { m_devicernd };				//终端回复计数器
                 // getData treats 0x00 in this reply position as a data batch.
                 byte[] sender_head = new byte[] { m_pcrnd };					//平台发送消息计数器
                 byte[] builtin = new byte[] { 0x00, 0x04 };						//填充
-                byte[] checksumpackage = bytesAdd(bytesAdd(bytesAdd(bytesAdd(bytesAdd(header, tail), content), revicer_head), sender_head), builtin);
+                byte[] checksumpackage = bytesAdd(bytesAdd(bytesAdd(bytesAdd(bytesAdd(header, length), content), revicer_head), sender_head), builtin);
                 Security.Crc16Ccitt crc = new Security.Crc16Ccitt();
                 byte[] checksum = crc.ComputeChecksumBytes(checksumpackage);
 
-                byte[] configheader = new byte[] { 0x0D, 0x0A };
-                byte[] allpackage0 = bytesAdd(bytesAdd(checksumpackage, checksum), configheader);
+                byte[] trailer = new byte[] { 0x0D, 0x0A };
+                byte[] allpackage0 = bytesAdd(bytesAdd(checksumpackage, checksum), trailer);
                 m_PreviousCmd = allpackage0;
                 m_timer.Start();
                 COMPortOutput(allpackage0);
@@ -405,18 +405,18 @@ namespace GPSLog.SerialPort
             {
                 m_bolReadIMEICommand = false;
                 byte[] header = new byte[] { 0x40, 0x40 };					//包头
-                byte[] tail = new byte[] { 0x00, 0x0D };					//包长
+                byte[] length = new byte[] { 0x00, 0x0D };					//包长
                 byte[] content = new byte[] { 0x90 };						//消息ID
                 byte[] revicer_head = new byte[] { m_devicernd };			//终端回复计数器
                 // getData raises EvnClearLog for a reply carrying 0x09 here.
                 byte[] sender_head = new byte[] { 0x09 };					//平台发送消息计数器
                 byte[] builtin = new byte[] { 0xFF, 0xFF };					//填充
-                byte[] checksumpackage = bytesAdd(bytesAdd(bytesAdd(bytesAdd(bytesAdd(header, tail), content), revicer_head), sender_head), builtin);
+                byte[] checksumpackage = bytesAdd(bytesAdd(bytesAdd(bytesAdd(bytesAdd(header, length), content), revicer_head), sender_head), builtin);
                 Security.Crc16Ccitt crc = new Security.Crc16Ccitt();
                 byte[] checksum = crc.ComputeChecksumBytes(checksumpackage);
 
-                byte[] configheader = new byte[] { 0x0D, 0x0A };
-                byte[] allpackage0 = bytesAdd(bytesAdd(checksumpackage, checksum), configheader);
+                byte[] trailer = new byte[] { 0x0D, 0x0A };
+                byte[] allpackage0 = bytesAdd(bytesAdd(checksumpackage, checksum), trailer);
                 m_PreviousCmd = allpackage0;
                 m_timer.Start();
                 COMPortOutput(allpackage0);
@@ -477,9 +477,7 @@ namespace GPSLog.SerialPort
 				info.SNID = "";
 				info.IMEIID = "";
 
-                String position = sRMC;
-
-                String[] devicestate = position.Split(',');
+                String[] devicestate = sRMC.Split(',');
 				//设备状态数据
 				info.DeviceState = new ClsDeviceState();
 				SplitDeviceState(devicestate[devicestate.Length-1],info.DeviceState);
@@ -498,16 +496,16 @@ namespace GPSLog.SerialPort
 			for(int i=0; i<SN.Length; i++)
 			{
 				string sNumber = SN.Substring(i,1);
-				bool isnumber = true;
+				bool isnotnumber = true;
 				for(int j=0;j<10;j++)
 				{
 					if(sNumber == j.ToString())
 					{
-						isnumber=false;
+						isnotnumber=false;
 						break;
 					}
 				}
-				if(isnumber)
+				if(isnotnumber)
 					return i;
 			}
 			return -1;
@@ -552,8 +550,8 @@ namespace GPSLog.SerialPort
 								// Frame length is big-endian and counted from the marker: 01 2C
 								// gives 300. The frame is complete once that many bytes follow the
 								// marker.
-								int leftbytescout = everything[index + 2]*256 + everything[index + 3];
-								if(everything.Length-index>=leftbytescout)
+								int framelength = everything[index + 2]*256 + everything[index + 3];
+								if(everything.Length-index>=framelength)
 								{
 									Debug.WriteLine(BitConverter.ToString(everything));
 									if(everything[index + 4] == 0x9a)             //读取IMEI
@@ -605,7 +603,7 @@ namespace GPSLog.SerialPort
 										m_readinglognow = (operid == 0x00);
 										// Skips 11 header bytes and 4 trailing bytes. A 300-byte
 										// frame gives 285 characters.
-										String recvRMC = System.Text.ASCIIEncoding.ASCII.GetString(everything, index + 11, leftbytescout-15);
+										String recvRMC = System.Text.ASCIIEncoding.ASCII.GetString(everything, index + 11, framelength-15);
 
                                         // Records end with '|'. The loop skips the last split
                                         // element, the empty piece after the final '|'.
