@@ -401,7 +401,7 @@ namespace GPSLog
                     AsyncEventMVT600ReopenPort openport = MVT600IniCOMAndSendCommand;
                     // Runs on a thread-pool thread, so the sleep and the reopen do not block the
                     // UI thread; nothing waits on or ends the returned IAsyncResult.
-                    IAsyncResult ar = openport.BeginInvoke(Program.g_intMVT600DefaultBaudRate, cmd, null, null);
+                    openport.BeginInvoke(Program.g_intMVT600DefaultBaudRate, cmd, null, null);
                     lblAlreadyRead.Text = Resources.Common.Connected;
                     lblReadedCount.Text = "";
                     // timer1 fires once after 5000 ms and clears the "connected" label.

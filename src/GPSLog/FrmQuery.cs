@@ -207,7 +207,7 @@ namespace GPSLog
                 // with room for the header. Example: 140000 rows give sheetTotal 2, so sheets 0..2
                 // hold 65534, 65534 and 8932 rows. When the count is an exact multiple, the last
                 // sheet is written empty.
-                int sheetTotal = (int)(list.Count / 65534);
+                int sheetTotal = list.Count / 65534;
                 for (int sheetIndex = 0; sheetIndex <= sheetTotal; sheetIndex++)
                 {
                     // The table name gets the sheet index so that each pass writes a separately

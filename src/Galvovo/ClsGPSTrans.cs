@@ -87,8 +87,8 @@ namespace Galvovo
           }
 
           //处理后reSlultLongi，reSlultLati都存为 xxx.xx的形式
-          string reSlultLongi = longi + Convert.ToSingle(Convert.ToSingle(longi1) / 60).ToString("#.######");
-          string reSlultLati = lati + Convert.ToSingle(Convert.ToSingle(lati2) / 60).ToString("#.######");
+          string reSlultLongi = longi + (Convert.ToSingle(longi1) / 60).ToString("#.######");
+          string reSlultLati = lati + (Convert.ToSingle(lati2) / 60).ToString("#.######");
 
           x = Convert.ToDouble(reSlultLongi);
           y = Convert.ToDouble(reSlultLati);
@@ -157,22 +157,22 @@ namespace Galvovo
     {
       // Expects the sentence without "$GPRMC," so fields begin with time at index 0; at least nine
       // fields are required.
-      string[] temp = strGPRMC.Split(',');
-      if (temp.Length >= 9)
+      string[] fields = strGPRMC.Split(',');
+      if (fields.Length >= 9)
       {
-        string strGPSTime = temp[0];
-        string strGPSValid = temp[1];
-        string strLatitude = temp[2];
-        string strNSHemisphere = temp[3];
-        string strLongitude = temp[4];
-        string strEWHemisphere = temp[5];
-        if (temp[6].Length == 0)
-          temp[6] = "0";
-        string strSpeed = temp[6];
-        if (temp[7].Length == 0)
-          temp[7] = "0";
-        string strDirection = temp[7];//真正的方向
-        string strGPSDate = temp[8];
+        string strGPSTime = fields[0];
+        string strGPSValid = fields[1];
+        string strLatitude = fields[2];
+        string strNSHemisphere = fields[3];
+        string strLongitude = fields[4];
+        string strEWHemisphere = fields[5];
+        if (fields[6].Length == 0)
+          fields[6] = "0";
+        string strSpeed = fields[6];
+        if (fields[7].Length == 0)
+          fields[7] = "0";
+        string strDirection = fields[7];//真正的方向
+        string strGPSDate = fields[8];
 
         TransLatiLongi(ref strLatitude, ref strLongitude);//经纬度会变
         if (strNSHemisphere == "S")
@@ -191,12 +191,10 @@ namespace Galvovo
         pGpsInfo.Longitude = Convert.ToDouble(strLongitude);
 
         // Knots to km/h using 1.85, slightly below the exact 1.852.
-        double speedTemp = Convert.ToDouble(strSpeed) * 1.85;//节与公里转换1节=1.852公里
-        pGpsInfo.Speed = speedTemp;
+        pGpsInfo.Speed = Convert.ToDouble(strSpeed) * 1.85;//节与公里转换1节=1.852公里
 
-        double temp1 = Convert.ToDouble(strDirection);
         // Convert.ToInt16 rounds halves to even, so 90.5 becomes 90.
-        pGpsInfo.Direction = Convert.ToInt16(temp1);
+        pGpsInfo.Direction = Convert.ToInt16(Convert.ToDouble(strDirection));
 
         // Receipt time is stored in UTC while GPSTime is as sent by the device.
         pGpsInfo.ReceivedTime = DateTime.Now.ToUniversalTime();

@@ -202,27 +202,27 @@ namespace GPSLog.Map
             for (int i = 0; i < alarmInfoArray.Count; i++ )
             {
                 // The conversion loop sits outside the try, so a null entry throws to the caller.
-                ClsAlarmInfo temp = (ClsAlarmInfo)alarmInfoArray[i];
-                DataStructure.ClsDeviceInfo ClsDeviceInfo = (DataStructure.ClsDeviceInfo)deviceinfoArray[i];
-                String trackerid = temp.TrackerId;
+                ClsAlarmInfo alarminfo = alarmInfoArray[i];
+                DataStructure.ClsDeviceInfo ClsDeviceInfo = deviceinfoArray[i];
+                String trackerid = alarminfo.TrackerId;
                 String name = ClsDeviceInfo.DeviceName;
 
                 String devicetype = ClsDeviceInfo.DeviceType.ToString();
 
-                String Latitude = temp.GPSInfo.Latitude.ToString("0.000000");
-                String Longitude = temp.GPSInfo.Longitude.ToString("0.000000");
-                String GPSValid = temp.GPSInfo.GPSValid.ToString();
-                String GPSTime = temp.GPSInfo.GPSTime.ToString("MM-dd HH:mm:ss");
-                String ReceivedTime = temp.GPSInfo.ReceivedTime.ToString("MM-dd HH:mm:ss");
+                String Latitude = alarminfo.GPSInfo.Latitude.ToString("0.000000");
+                String Longitude = alarminfo.GPSInfo.Longitude.ToString("0.000000");
+                String GPSValid = alarminfo.GPSInfo.GPSValid.ToString();
+                String GPSTime = alarminfo.GPSInfo.GPSTime.ToString("MM-dd HH:mm:ss");
+                String ReceivedTime = alarminfo.GPSInfo.ReceivedTime.ToString("MM-dd HH:mm:ss");
 
-                String Speed =temp.GPSInfo.Speed.ToString("0.0");
-                String Direction = temp.GPSInfo.Direction.ToString();
-                String Alititude = temp.GPSInfo.Alititude.ToString();
-                String alarm = Program.getAlarmStringFromAlarmType(temp.Alarm);
+                String Speed =alarminfo.GPSInfo.Speed.ToString("0.0");
+                String Direction = alarminfo.GPSInfo.Direction.ToString();
+                String Alititude = alarminfo.GPSInfo.Alititude.ToString();
+                String alarm = Program.getAlarmStringFromAlarmType(alarminfo.Alarm);
                 // State is always empty for each alarm, so two alarms send strState as "|", which
                 // keeps the field counts aligned.
                 String state ="";
-                string location = temp.Location;
+                string location = alarminfo.Location;
                 if (i == 0)
                 {
                     strTrackerId = trackerid;
@@ -296,13 +296,10 @@ namespace GPSLog.Map
                 {
                     if (i == 0)
                     {
-                        TrackerId = TrackerId ?? "";
-                        DeviceName = DeviceName ?? "";
                         Latitude += trackinfoal[i].GpsInfo.Latitude.ToString("0.000000", CultureInfo.InvariantCulture);
                         Longitude += trackinfoal[i].GpsInfo.Longitude.ToString("0.000000", CultureInfo.InvariantCulture);
                         GPSValid += trackinfoal[i].GpsInfo.GPSValid.ToString();
                         GPSTime += trackinfoal[i].GpsInfo.GPSTime.ToString("yyyy-MM-dd HH:mm:ss");
-                        AlarmInfo = AlarmInfo ?? "";
                         Direction += trackinfoal[i].GpsInfo.Direction.ToString();
                         Speed += trackinfoal[i].GpsInfo.Speed.ToString("0.00", CultureInfo.InvariantCulture);
                     }
@@ -395,7 +392,7 @@ namespace GPSLog.Map
             string strLat = latitude.ToString("0.000000");
             string strLon = longitude.ToString("0.000000");
 
-            object o = m_webBrowser.Document.InvokeScript("invokeLocateTo", new object[] { strLat, strLon });
+            m_webBrowser.Document.InvokeScript("invokeLocateTo", new object[] { strLat, strLon });
         }
 
         public bool changeTool(EnumToolType tooltype)

@@ -83,7 +83,7 @@ namespace Galvovo.SerialPort
 
 			m_MSComm.Encoding = Encoding.ASCII;
 			m_MSComm.PortName = "COM" + pSettings.PortIndex.ToString();
-			m_MSComm.BaudRate = Convert.ToInt32(pSettings.Bandrate);
+			m_MSComm.BaudRate = pSettings.Bandrate;
 			m_MSComm.Parity = Parity.None;
 			m_MSComm.DataBits = 8;
 			m_MSComm.StopBits = StopBits.One;
@@ -179,7 +179,7 @@ namespace Galvovo.SerialPort
 				if (!m_MSComm.IsOpen)
 				{
 					m_MSComm.PortName = "COM" + m_settings.PortIndex.ToString();
-					m_MSComm.BaudRate = Convert.ToInt32(m_settings.Bandrate);
+					m_MSComm.BaudRate = m_settings.Bandrate;
 					m_MSComm.Parity = Parity.None;
 					m_MSComm.DataBits = 8;
 					m_MSComm.StopBits = StopBits.One;
