@@ -36,7 +36,7 @@ namespace DataStructure
         /// </summary>
         public bool GPSValid
         {
-            // Read-back records always have this set to true.
+            // Points rebuilt from the search grid always have this set to true.
             get { return m_bGPSValid; }
             set { m_bGPSValid = value; }
         }
@@ -148,7 +148,7 @@ namespace DataStructure
         /// </summary>
         public int Alititude
         {
-            // Whole meters only; the property name's spelling is used by DBClass, so renaming it
+            // Whole meters only; the property name's spelling is used by ClsDB, so renaming it
             // means changing those uses too.
             get { return m_iAlt; }
             set { m_iAlt = value; }
