@@ -85,7 +85,7 @@ namespace GPSLog.Tests
             Assert.Equal(22 + 32.1 / 60, first.GpsInfo.Latitude, 5);
             Assert.Equal(113 + 56.2 / 60, first.GpsInfo.Longitude, 5);
             Assert.Equal(0.5 * 1.85, first.GpsInfo.Speed, 1);
-            Assert.True(m_window.Read(() => m_window.Control<TextBox>("txtInfo").Text).Contains("IMEI:351234567890123 SN:2009011501 GPRSID:87654321"));
+            Assert.Contains("IMEI:351234567890123 SN:2009011501 GPRSID:87654321", m_window.Read(() => m_window.Control<TextBox>("txtInfo").Text));
         }
 
         [Fact]
@@ -120,7 +120,7 @@ namespace GPSLog.Tests
             }
             Assert.Equal(7, saved().Count);
             string info = m_window.Read(() => m_window.Control<TextBox>("txtInfo").Text);
-            Assert.Single(info.Split('\n').Where(line => line.Contains("IMEI:351111111111111")));
+            Assert.Single(info.Split('\n'), line => line.Contains("IMEI:351111111111111"));
         }
 
         [Fact]
